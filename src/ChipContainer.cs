@@ -34,7 +34,6 @@ public class ChipContainer : MonoBehaviour
         }
     }
 }
-public enum EnemyType {小粉红,黑帮老大,老油条,复读机,福尔摩星} 
 public class EnemyBase
 {
     //初始化的属性
