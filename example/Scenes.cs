@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Reflection;
 using UnityEngine;
 using UnityEngine.Events;
@@ -80,7 +81,9 @@ public static class Scenes
         manager.BossDialogueText = MakeText("BossDialogue", board);
         manager.BossDialogueGO = manager.BossDialogueText.gameObject;
         manager.PlayerChipCountText = MakeText("PlayerChips", board);
+        manager.PlayerChipContainer = MakeChipRow("PlayerChipRow", board);
         manager.EnemyChipCountText = MakeText("EnemyChips", board);
+        manager.EnemyChipContainer = MakeChipRow("EnemyChipRow", board);
         manager.TimeCountSlider = Make("Timer", board).AddComponent<Slider>();
         Set(manager, "_clockTransform", Make("Clock", board).transform);
         Set(manager, "_urgeButtonGroupParent", Make("UrgeLabels", board).transform);
@@ -127,6 +130,20 @@ public static class Scenes
         var obj = Make(name, parent);
         obj.AddComponent<SpriteRenderer>().sprite = Placeholder(name);
         return obj;
+    }
+
+    /// <summary>
+    /// 20 chips a row, fewer than the 25 a match can reach.
+    /// </summary>
+    private static ChipContainer MakeChipRow(string name, Transform parent)
+    {
+        var row = Make(name, parent).AddComponent<ChipContainer>();
+        row.SelfChipSpriteRendererList = new List<SpriteRenderer>();
+        for (int i = 0; i < 20; i++)
+        {
+            row.SelfChipSpriteRendererList.Add(MakeSprite("Chip", row.transform).GetComponent<SpriteRenderer>());
+        }
+        return row;
     }
 
     private static Button MakeButton(string name, Transform parent, UnityAction onClick)

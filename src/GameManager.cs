@@ -161,6 +161,8 @@ public class GameManager : MonoBehaviour
         //同步数值UI
         UIManager.Instance.PlayerChipCountText.text = PlayerBehaviourReference.PlayerCurrentPhaseChipCount.ToString();
         UIManager.Instance.EnemyChipCountText.text = CurrentEnemyReference.CurrentEnemyChipCount.ToString();
+        UIManager.Instance.PlayerChipContainer.ShowChips(PlayerBehaviourReference.PlayerCurrentPhaseChipCount);
+        UIManager.Instance.EnemyChipContainer.ShowChips(CurrentEnemyReference.CurrentEnemyChipCount);
         // Turns 0 to 4 are played; reaching 5 judges the match instead of starting another turn.
         CurrentTurnCount++;
         // Only the first turn of the whole game is flagged; the flag reaches the time counter
@@ -325,7 +327,7 @@ public class GameManager : MonoBehaviour
         if (NeedCheckEndGame&&CurrentPhaseCount == 4)
         {
             Debug.Log("第四阶段结束了，结算");
-            int totalP = PlayerBehaviourReference.PlayerTotalChipCount;
+            int totalP = PlayerBehaviourReference.PlayerTotalChipCount + PlayerBehaviourReference.PlayerCurrentPhaseChipCount;
             // 70 is the chip total across matches needed to win; the win path repeats the same
             // check.
             if (totalP >= 70)
@@ -386,7 +388,7 @@ public class GameManager : MonoBehaviour
         if (NeedCheckEndGame&&CurrentPhaseCount == 4)
         {
             Debug.Log("第四阶段结束了，结算");
-            int totalP = PlayerBehaviourReference.PlayerTotalChipCount;
+            int totalP = PlayerBehaviourReference.PlayerTotalChipCount + PlayerBehaviourReference.PlayerCurrentPhaseChipCount;
             if (totalP >= 70)
             {
                 UIManager.Instance.PlotPanelReference.ShowThisPanel(new List<string>{"游戏结束了，你获得了"+totalP+"枚筹码","这些足够买下你的自由了","游戏结束"},()=>

@@ -31,6 +31,8 @@ public class UIManager : MonoBehaviour
 
     public Text PlayerChipCountText;
     public Text EnemyChipCountText;
+    public ChipContainer PlayerChipContainer;
+    public ChipContainer EnemyChipContainer;
 
     public GameObject BossDialogueGO;
     public Text BossDialogueText;
