@@ -1,10 +1,10 @@
 using UnityEngine;
 using Xunit;
 
-public class StartMenuTests : Play
+public class MenuAndEndSceneTests : Play
 {
     [Fact]
-    public void RulePagesShowInOrderAndStartLoadsTheGame()
+    public void RulePagesShowInOrderQuitAsksToEndAndStartLoadsTheGame()
     {
         Load("StartScene");
         Click("Intro");
@@ -24,8 +24,24 @@ public class StartMenuTests : Play
         Click("Intro");
         Assert.Equal("(游戏内也会有必要的提示)", Showing("IntroText"));
 
+        Click("Quit");
+        Assert.True(Engine.QuitRequested);
         Click("Start");
         Engine.Frame();
         Assert.Equal("000", Engine.SceneName);
+    }
+
+    [Theory]
+    [InlineData("WinScene")]
+    [InlineData("LoseScene")]
+    public void AgainShowsAfterThreeSecondsAndGoesBackToTheMenu(string scene)
+    {
+        Load(scene);
+        Wait(2.98);
+        Assert.False(CanClick("Again"));
+        Wait(0.02);
+        Click("Again");
+        Engine.Frame();
+        Assert.Equal("StartScene", Engine.SceneName);
     }
 }
