@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using System.Text;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -31,17 +30,12 @@ public static class TextScreen
     /// </summary>
     public static bool Click(string name)
     {
-        var button = Buttons().FirstOrDefault(b => b.gameObject.name == name);
+        var button = Engine.SceneRoots.ToList().SelectMany(r => r.transform.GetComponentsInChildren<Button>()).FirstOrDefault(b => b.enabled && b.gameObject.name == name);
         if (button != null)
         {
             Engine.Frame(button.onClick.Invoke);
         }
         return button != null;
-    }
-
-    private static IEnumerable<Button> Buttons()
-    {
-        return Engine.SceneRoots.ToList().SelectMany(r => r.transform.GetComponentsInChildren<Button>()).Where(b => b.enabled);
     }
 
     private static void Write(List<GameObject> siblings, List<string> lines, List<string> buttons)
@@ -51,7 +45,7 @@ public static class TextScreen
         foreach (var obj in siblings.Where(o => o.activeSelf))
         {
             var block = new List<string>();
-            var shown = Shown(obj);
+            var shown = Shown(obj).ToList();
             if (shown.Any())
             {
                 block.Add(obj.name + ": " + string.Join(" | ", shown));

@@ -116,10 +116,6 @@ namespace UnityEngine
             {
                 StopCoroutines(obj);
                 _calls.RemoveAll(c => c.Owner.gameObject.IsUnder(obj));
-                foreach (var item in obj.Tree(false))
-                {
-                    item.Destroyed = true;
-                }
                 (obj.Parent == null ? Roots : obj.Parent.Children).Remove(obj);
             }
             _destroyed.Clear();
@@ -140,10 +136,6 @@ namespace UnityEngine
         /// </summary>
         private static void BuildPendingScene()
         {
-            foreach (var obj in Roots.SelectMany(r => r.Tree(false)))
-            {
-                obj.Destroyed = true;
-            }
             Roots.Clear();
             _routines.Clear();
             _calls.Clear();
@@ -161,12 +153,12 @@ namespace UnityEngine
 
         private static List<MonoBehaviour> Behaviours()
         {
-            return Roots.ToList().SelectMany(r => r.Tree(true)).SelectMany(o => o.Components.OfType<MonoBehaviour>()).ToList();
+            return Roots.ToList().SelectMany(r => r.transform.GetComponentsInChildren<MonoBehaviour>()).ToList();
         }
 
         private static bool IsLive(MonoBehaviour behaviour)
         {
-            return behaviour.enabled && !behaviour.gameObject.Destroyed && behaviour.gameObject.activeInHierarchy;
+            return behaviour.enabled && behaviour.gameObject.activeInHierarchy;
         }
 
         internal static void Awake(GameObject obj)
@@ -175,7 +167,7 @@ namespace UnityEngine
             {
                 return;
             }
-            foreach (var behaviour in obj.Tree(true).SelectMany(o => o.Components.OfType<MonoBehaviour>()).ToList())
+            foreach (var behaviour in obj.transform.GetComponentsInChildren<MonoBehaviour>())
             {
                 if (!behaviour.Awoken && behaviour.gameObject.activeInHierarchy)
                 {

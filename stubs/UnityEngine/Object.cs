@@ -89,7 +89,6 @@ namespace UnityEngine
         internal readonly List<Component> Components = new List<Component>();
         internal readonly List<GameObject> Children = new List<GameObject>();
         internal GameObject Parent;
-        internal bool Destroyed;
 
         /// <summary>
         /// A new object is a root of the scene being played until it is given a parent.
@@ -150,7 +149,7 @@ namespace UnityEngine
         /// </summary>
         public T GetComponentInChildren<T>()
         {
-            return Tree(true).SelectMany(o => o.Components.OfType<T>()).FirstOrDefault();
+            return Tree().SelectMany(o => o.Components.OfType<T>()).FirstOrDefault();
         }
 
         public T AddComponent<T>() where T : Component
@@ -182,19 +181,19 @@ namespace UnityEngine
         }
 
         /// <summary>
-        /// This object, then its children depth first; with activeOnly, inactive objects and what
-        /// is under them are left out.
+        /// This object, then its children depth first, leaving out inactive objects and what is
+        /// under them.
         /// </summary>
-        internal IEnumerable<GameObject> Tree(bool activeOnly)
+        internal IEnumerable<GameObject> Tree()
         {
-            if (activeOnly && !_activeSelf)
+            if (!_activeSelf)
             {
                 yield break;
             }
             yield return this;
             foreach (var child in Children.ToList())
             {
-                foreach (var item in child.Tree(activeOnly))
+                foreach (var item in child.Tree())
                 {
                     yield return item;
                 }
@@ -223,7 +222,7 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>()
         {
-            return gameObject.Tree(true).SelectMany(o => o.Components.OfType<T>()).ToArray();
+            return gameObject.Tree().SelectMany(o => o.Components.OfType<T>()).ToArray();
         }
     }
 
