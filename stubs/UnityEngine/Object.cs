@@ -144,12 +144,9 @@ namespace UnityEngine
             return Components.OfType<T>().FirstOrDefault();
         }
 
-        /// <summary>
-        /// The object itself first, then its children; only active objects are seen.
-        /// </summary>
         public T GetComponentInChildren<T>()
         {
-            return Tree().SelectMany(o => o.Components.OfType<T>()).FirstOrDefault();
+            return transform.GetComponentsInChildren<T>().FirstOrDefault();
         }
 
         public T AddComponent<T>() where T : Component
@@ -220,6 +217,9 @@ namespace UnityEngine
             return gameObject.GetComponentInChildren<T>();
         }
 
+        /// <summary>
+        /// The object itself first, then its children; only active objects are seen.
+        /// </summary>
         public T[] GetComponentsInChildren<T>()
         {
             return gameObject.Tree().SelectMany(o => o.Components.OfType<T>()).ToArray();
