@@ -71,7 +71,7 @@ public class PlotPanel : MonoBehaviour
 
     /// <summary>
     /// Alpha falls by 0.02 each frame until it is at or below 0.01, about 50 frames. After that the
-    /// root is hidden and the callback runs.
+    /// root is hidden and, when the panel waits for the fade-out, the callback runs.
     /// </summary>
     IEnumerator FadeOutCoroutine()
     {
@@ -84,22 +84,30 @@ public class PlotPanel : MonoBehaviour
             yield return null; 
         }
         _rootTransform.gameObject.SetActive(false);
-        _endAction();
+        if (waitForFadeOut)
+        {
+            _endAction();
+        }
     }
 
 
     public void OnClick()
     {
+        // The fade-out has begun, so a further click has no line to show and ends nothing.
+        if (_currentTextIndex == _needShowTextList.Count)
+        {
+            return;
+        }
         // The last line has been reached, so this click ends the panel instead of advancing.
         if (_currentTextIndex + 1 == _needShowTextList.Count)
         {
-            // Without waiting, the callback runs now, and FadeOutCoroutine calls it a second time
-            // when the fade ends.
+            // Without waiting, the callback runs now instead of when the fade ends.
             if (!waitForFadeOut)
             {
                 _endAction();
             }
 
+            _currentTextIndex++;
             FadeOut();
             return;
         }

@@ -130,6 +130,28 @@ public class GameTests : Play
         Assert.Equal(scene, Engine.SceneName);
     }
 
+    /// <summary>
+    /// Without waiting, the callback runs on the last line's click; one more click during the
+    /// fade-out ends nothing again.
+    /// </summary>
+    [Theory]
+    [InlineData(true)]
+    [InlineData(false)]
+    public void PlotPanelCallsBackOnceWhetherOrNotItWaitsForTheFadeOut(bool wait)
+    {
+        Load("000");
+        int calls = 0;
+        UIManager.Instance.PlotPanelReference.ShowThisPanel(new List<string> { "1", "2" }, () => calls++, wait);
+        Wait(1.1);
+        Click("Plot");
+        Click("Plot");
+        Assert.Equal(wait ? 0 : 1, calls);
+        Click("Plot");
+        Wait(1.2);
+        Assert.False(CanClick("Plot"));
+        Assert.Equal(1, calls);
+    }
+
     [Fact]
     public void UrgeLabelsAppearBlinkGoWhenClickedAndAllGoOnAChoice()
     {
