@@ -32,22 +32,20 @@ public class HostageManager : MonoBehaviour
 		Hostage3IsActive = true;
 		CurrentActiveHostageCount = 3;
 
-		List<string> _hostagewincomment = new List<string>();
-		_hostagewincomment.Add("耶！加油冲冲冲！");
-		_hostagewincomment.Add("我们有救啦！不愧是你！!");
-		_hostagewincomment.Add("你也太聪明了！太好了！");
-		_hostagewincomment.Add("Wohoo！我们离逃出去又近了一步！");
-		_HostageWinCommentList = _hostagewincomment;
+		_HostageWinCommentList = new List<string>();
+		_HostageWinCommentList.Add("耶！加油冲冲冲！");
+		_HostageWinCommentList.Add("我们有救啦！不愧是你！!");
+		_HostageWinCommentList.Add("你也太聪明了！太好了！");
+		_HostageWinCommentList.Add("Wohoo！我们离逃出去又近了一步！");
 
 
-		List<string> _hostageloseincomment = new List<string>();
-        _hostageloseincomment.Add("这选得也太慢了，你的胆子也在赌桌上吗？纠结啥呢？？");
-        _hostageloseincomment.Add("学到了谢谢。");
-        _hostageloseincomment.Add("？");
-        _hostageloseincomment.Add("你要不去转发两条小锦鲤再来吧？转鲈鱼都行。");
-        _hostageloseincomment.Add("要不咱俩换换？");
-        _hostageloseincomment.Add("...你还真挺有想法的。");
-        _HostageLoseCommentList = _hostageloseincomment;
+		_HostageLoseCommentList = new List<string>();
+        _HostageLoseCommentList.Add("这选得也太慢了，你的胆子也在赌桌上吗？纠结啥呢？？");
+        _HostageLoseCommentList.Add("学到了谢谢。");
+        _HostageLoseCommentList.Add("？");
+        _HostageLoseCommentList.Add("你要不去转发两条小锦鲤再来吧？转鲈鱼都行。");
+        _HostageLoseCommentList.Add("要不咱俩换换？");
+        _HostageLoseCommentList.Add("...你还真挺有想法的。");
 
 		
 	}
