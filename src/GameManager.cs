@@ -379,7 +379,7 @@ public class GameManager : MonoBehaviour
         NeedElapseTime = false;
         CurrentEnemyReference.EnemyEndPhaseComment(true);
         yield return new WaitForSeconds(1.5f);
-        HostageManagerReference.HostageWimComment();
+        HostageManagerReference.HostageWinComment();
         yield return new WaitForSeconds(2.5f);
         UIManager.Instance.BossDialogueGO.SetActive(true);
         UIManager.Instance.BossDialogueText.text = _bossWinCommentList[Random.Range(0,_bossWinCommentList.Count)];

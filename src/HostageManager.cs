@@ -5,7 +5,7 @@ using UnityEngine.UI;
 
 public class HostageManager : MonoBehaviour
 {
-    //Hostage Onj
+    //Hostage Obj
     public GameObject Hostage1_GO;
 	public bool Hostage1IsActive;
 
@@ -127,50 +127,50 @@ public class HostageManager : MonoBehaviour
 			var randomvalue = Random.Range(0f,1f);
 			// The float Random.Range includes both ends, so with accuracy 0.85 a roll of 0.85 or
 			// below (about 85%) gives a correct hint, and a roll of 0.9 gives the opposite.
-			var _shoudTellTruth = randomvalue <= _hostage1Accuracy;
-			Debug.Log(randomvalue + "Hostage1给出的信息准确吗 +" + _shoudTellTruth);
+			var shouldTellTruth = randomvalue <= _hostage1Accuracy;
+			Debug.Log(randomvalue + "Hostage1给出的信息准确吗 +" + shouldTellTruth);
 
             if (enemyTellTruth)
             {
-				UIManager.Instance.Hostage1Text.text = _shoudTellTruth?"他说的是真话":"他说的是假话" ;
+				UIManager.Instance.Hostage1Text.text = shouldTellTruth?"他说的是真话":"他说的是假话" ;
             }
             else
             {
 				// If the enemy lies, an accurate hint says "lie" and an inaccurate one says
 				// "truth", the reverse of the branch above.
-				UIManager.Instance.Hostage1Text.text = _shoudTellTruth?"他说的是假话":"他说的是真话" ;
+				UIManager.Instance.Hostage1Text.text = shouldTellTruth?"他说的是假话":"他说的是真话" ;
             }
 		}
 		if(Hostage2IsActive)
 		{
 			UIManager.Instance.Hostage2DialogueHolder.SetActive(true);
 			var randomvalue = Random.Range(0f,1f);
-			var _shoudTellTruth = randomvalue <= _hostage2Accuracy;
-			Debug.Log(randomvalue + "Hostage2给出的信息准确吗 +" + _shoudTellTruth);
+			var shouldTellTruth = randomvalue <= _hostage2Accuracy;
+			Debug.Log(randomvalue + "Hostage2给出的信息准确吗 +" + shouldTellTruth);
 			
 			
 			if (enemyTellTruth)
             {
-				UIManager.Instance.Hostage2Text.text = _shoudTellTruth?"他说的是真话":"他说的是假话" ;
+				UIManager.Instance.Hostage2Text.text = shouldTellTruth?"他说的是真话":"他说的是假话" ;
             }
             else
             {
-				UIManager.Instance.Hostage2Text.text = _shoudTellTruth?"他说的是假话":"他说的是真话" ;
+				UIManager.Instance.Hostage2Text.text = shouldTellTruth?"他说的是假话":"他说的是真话" ;
             }
 		}
         if(Hostage3IsActive)
 		{
 			UIManager.Instance.Hostage3DialogueHolder.SetActive(true);
 			var randomvalue = Random.Range(0f,1f);
-			var _shoudTellTruth = randomvalue <= _hostage3Accuracy;
-			Debug.Log(randomvalue + "Hostage3给出的信息准确吗 +" + _shoudTellTruth);
+			var shouldTellTruth = randomvalue <= _hostage3Accuracy;
+			Debug.Log(randomvalue + "Hostage3给出的信息准确吗 +" + shouldTellTruth);
             if (enemyTellTruth)
             {
-				UIManager.Instance.Hostage3Text.text = _shoudTellTruth?"他说的是真话":"他说的是假话" ;
+				UIManager.Instance.Hostage3Text.text = shouldTellTruth?"他说的是真话":"他说的是假话" ;
             }
             else
             {
-				UIManager.Instance.Hostage3Text.text = _shoudTellTruth?"他说的是假话":"他说的是真话" ;
+				UIManager.Instance.Hostage3Text.text = shouldTellTruth?"他说的是假话":"他说的是真话" ;
             }
 		}
 	}
@@ -233,7 +233,7 @@ public class HostageManager : MonoBehaviour
 
 
 
-	public void HostageWimComment()
+	public void HostageWinComment()
 	{
 		//选择人质发表评论了，先看看存活几个人
 		List<int> TargetNumList = new List<int>();
